@@ -1,0 +1,7 @@
+namespace AIM.StringEncoding
+{
+    public interface IEncoding
+    {
+        string Encode(string input);
+    }
+}
