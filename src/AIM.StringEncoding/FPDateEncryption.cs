@@ -29,7 +29,7 @@ namespace AIM.StringEncoding
             _blockCipher = new AES();
             _bps = new BPS(_blockCipher);
             _dateBegin = new DateTime(1001, 1, 1);
-            _currentDate = new DateTime(2016, 2, 1);
+            _currentDate = DateTime.MaxValue;
             _elapsedMaxTicks = _currentDate.Ticks - _dateBegin.Ticks;
 
             _timeSpanMax = TimeSpan.FromTicks(_elapsedMaxTicks);
@@ -64,7 +64,7 @@ namespace AIM.StringEncoding
                     int _dateInDays = _dateTimeResult.Days;
                     ulong _resultEncryptedValue = _bps.INTFPE_Encrypt((ulong)_dateInDays, 0, (ulong)_daysMax);
 
-                    _result = _dateBegin.AddDays((double)_resultEncryptedValue).ToString(hm.Key);
+                    _result = _dateBegin.AddDays((double)_resultEncryptedValue).ToString(hm.Key, CultureInfo.InvariantCulture);
 
                     //Test if the orig value contains a time component
                     if (plainText.IndexOf(":") >= 0 && plainText.IndexOf(' ') >= 0)

@@ -93,15 +93,22 @@ namespace AIM.StringEncoding.Tests
         [Fact]
         public void FPDateEncryptionEnciphersDatesAndPassesOtherText()
         {
-            FPDateEncryption _encryption = new FPDateEncryption(new Dictionary<string, string> { { "yyyy-MM-dd", "" }, { "yyyy-MM-dd HH:mm", "" } });
+            FPDateEncryption _encryption = new FPDateEncryption(new Dictionary<string, string> { { "yyyy-MM-dd", "" }, { "yyyy-MM-dd HH:mm", "" }, { "dd/MM/yyyy", "" } });
             _encryption.ApplyEncryptionKey(_key, 128);
 
             string _date = _encryption.Encode("1985-07-14");
             DateTime _parsed = DateTime.ParseExact(_date, "yyyy-MM-dd", CultureInfo.InvariantCulture);
             Assert.NotEqual("1985-07-14", _date);
-            Assert.InRange(_parsed, new DateTime(1001, 1, 1), new DateTime(2016, 2, 1));
+            Assert.InRange(_parsed, new DateTime(1001, 1, 1), DateTime.MaxValue);
+            Assert.NotEqual(_encryption.Encode("1884-02-27"), _encryption.Encode("2020-03-01"));
             DateTime.ParseExact(_encryption.Encode("1985-07-14 10:30"), "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
             Assert.Equal("not a date", _encryption.Encode("not a date"));
+
+            CultureInfo _culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            string _germanResult = _encryption.Encode("14/07/1985");
+            CultureInfo.CurrentCulture = _culture;
+            DateTime.ParseExact(_germanResult, "dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
     }
 }
