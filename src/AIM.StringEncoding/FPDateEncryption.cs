@@ -18,7 +18,7 @@ namespace AIM.StringEncoding
         private IBlockCipher _blockCipher;
         private BPS _bps;
         private DateTime _dateBegin;
-        private DateTime _currentDate;
+        private DateTime _dateEnd;
         private long _elapsedMaxTicks;
         private TimeSpan _timeSpanMax;
         private int _daysMax;
@@ -29,8 +29,8 @@ namespace AIM.StringEncoding
             _blockCipher = new AES();
             _bps = new BPS(_blockCipher);
             _dateBegin = new DateTime(1001, 1, 1);
-            _currentDate = DateTime.MaxValue;
-            _elapsedMaxTicks = _currentDate.Ticks - _dateBegin.Ticks;
+            _dateEnd = DateTime.MaxValue;
+            _elapsedMaxTicks = _dateEnd.Ticks - _dateBegin.Ticks;
 
             _timeSpanMax = TimeSpan.FromTicks(_elapsedMaxTicks);
             _daysMax = _timeSpanMax.Days;
