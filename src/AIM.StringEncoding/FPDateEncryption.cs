@@ -47,12 +47,12 @@ namespace AIM.StringEncoding
             string _result = plainText;
             DateTimeOffset _outParsedDateTime = new DateTimeOffset();
 
-            foreach (KeyValuePair<string, string> hm in _dateFormats)
+            foreach (KeyValuePair<string, string> _dateFormat in _dateFormats)
             {
                 if (DateTimeOffset.TryParseExact
                     (
                         plainText,
-                        hm.Key,
+                        _dateFormat.Key,
                         CultureInfo.InvariantCulture,
                         DateTimeStyles.AllowWhiteSpaces,
                         out _outParsedDateTime
@@ -64,7 +64,7 @@ namespace AIM.StringEncoding
                     int _dateInDays = _dateTimeResult.Days;
                     ulong _resultEncryptedValue = _bps.INTFPE_Encrypt((ulong)_dateInDays, 0, (ulong)_daysMax);
 
-                    _result = _dateBegin.AddDays((double)_resultEncryptedValue).ToString(hm.Key, CultureInfo.InvariantCulture);
+                    _result = _dateBegin.AddDays((double)_resultEncryptedValue).ToString(_dateFormat.Key, CultureInfo.InvariantCulture);
 
                     //Test if the orig value contains a time component
                     if (plainText.IndexOf(":") >= 0 && plainText.IndexOf(' ') >= 0)
