@@ -45,7 +45,7 @@ namespace AIM.StringEncoding
         {
 
             string _result = plainText;
-            DateTimeOffset _outParsedDateTime = new DateTimeOffset();
+            DateTimeOffset _outParsedDateTime;
 
             foreach (KeyValuePair<string, string> _dateFormat in _dateFormats)
             {
@@ -64,7 +64,7 @@ namespace AIM.StringEncoding
                     int _dateInDays = _dateTimeResult.Days;
                     ulong _resultEncryptedValue = _bps.INTFPE_Encrypt((ulong)_dateInDays, 0, (ulong)_daysMax);
 
-                    _result = _dateBegin.AddDays((double)_resultEncryptedValue).ToString(_dateFormat.Key, CultureInfo.InvariantCulture);
+                    _result = _dateBegin.AddDays(_resultEncryptedValue).ToString(_dateFormat.Key, CultureInfo.InvariantCulture);
 
                     //Test if the orig value contains a time component
                     if (plainText.IndexOf(":") >= 0 && plainText.IndexOf(' ') >= 0)

@@ -80,8 +80,7 @@ namespace AIM.StringEncoding
                     if (_previousIsEncodable == true)
                     {
                         int _base = _charRange.ReturnBase();
-                        int[] _encodingResultText = null;
-                        _encodingResultText = _bps.FPEncrypt(_resultList.ToArray(), 0, _base);
+                        int[] _encodingResultText = _bps.FPEncrypt(_resultList.ToArray(), 0, _base);
                         _resultList.Clear();
                         _previousIsEncodable = _isEncodable;
                         yield return EncodingHelper.ConvertIntArrayToString(_encodingResultText, _charRange);
@@ -104,8 +103,7 @@ namespace AIM.StringEncoding
             if (_previousIsEncodable == true)
             {
                 int _base = _charRange.ReturnBase();
-                int[] _encodingResultText = null;
-                _encodingResultText = _bps.FPEncrypt(_resultList.ToArray(), 0, _base);
+                int[] _encodingResultText = _bps.FPEncrypt(_resultList.ToArray(), 0, _base);
                 _resultList.Clear();
                 yield return EncodingHelper.ConvertIntArrayToString(_encodingResultText, _charRange);
             }
